@@ -1,0 +1,148 @@
+using Amazon;
+using talretra.cs.core.net;
+using talretra.cs.core.net.Models.Helper;
+using talretra.cs.core.net.Models.Types;
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Forms;
+using Microsoft.JSInterop;
+using System;
+using System.Collections.Generic;
+using System.Net.Http;
+using System.Threading.Tasks;
+using Microsoft.AspNetCore.Components.WebAssembly.Http;
+
+namespace talretra.cs.client.blazor.wasm.aspnetcore.net
+{
+#pragma warning disable CS0108 // member hides inherited member; missing new keyword
+    public class CSAWSS3Helper : IAsyncDisposable
+    {
+        /// <summary>
+        /// The static JSInvokable callbacks work through this one instance, so this is the instance
+        /// that must be initialised.
+        /// </summary>
+        public static CSAWSS3Helper SharedInstance { get; } = new CSAWSS3Helper();
+
+        protected IJSRuntime JSRuntime { get; set; }
+        [Inject]
+        protected HttpClient Http { get; set; }
+        readonly CSAPIsClient client;
+        CSAWSS3Helper()
+        {
+            client = new CSAPIsClient(Http);
+        }
+
+        string accessKeyId;
+        string secretAccessKey;
+        RegionEndpoint region;
+        string bucketName;
+
+        public async ValueTask InitAsync(string accessKeyId, string secretAccessKey, string region, string bucketName)
+        {
+            this.accessKeyId = accessKeyId;
+            this.secretAccessKey = secretAccessKey;
+            // GetBySystemName turns a region name into an endpoint object.
+            this.region = RegionEndpoint.GetBySystemName(region);
+            this.bucketName = bucketName;
+
+            // The credentials, region and bucket are stored before the JS handler is registered,
+            // so uploads reported back can already build requests.
+            await JSRuntime.InvokeVoidAsync("AddEventHandler_UploadedFilesAsync");
+        }
+
+        public async ValueTask UploadFileAsync(string accessKeyId, string secretAccessKey, string region, string bucketName, IBrowserFile file)
+        {
+            var memoryStream = new System.IO.MemoryStream();
+            // The whole file is buffered in memory before the bytes go to JS. OpenReadStream's
+            // default limit makes files over 512000 bytes throw here.
+            await file.OpenReadStream().CopyToAsync(memoryStream);
+            var contentBytes = memoryStream.ToArray();
+
+            await JSRuntime.InvokeVoidAsync("UploadFile", accessKeyId, secretAccessKey, region, bucketName, file.Name, contentBytes);
+        }
+
+        protected async Task RunMediaConvertAsync(List<CSUploadedFile> files)
+        {
+            var request = new CSTransmuxingRequest
+            {
+                Urls = new List<string>(),
+                AccessKeyId = accessKeyId,
+                SecretAccessKey = secretAccessKey,
+                bucketName = bucketName
+            };
+            foreach (var item in files)
+            {
+                // Only entries whose Url ends with the m3u8 extension are sent for conversion. An
+                // empty Urls list is still posted.
+                if (item.Url.EndsWith(CSFileExtensions.m3u8))
+                {
+                    var urlString = $"s3://{bucketName}/hls_media/{item.Url}.mp4";
+                    request.Urls.Add(urlString);
+                }
+            }
+
+            var requestPath = this.client.RequestPath(CSManageCustomersDefaults.RunMediaConvertUrl);
+            var httpRequestMessage = new HttpRequestMessage(HttpMethod.Post, requestPath);
+            this.client.AddHeaders(httpRequestMessage);
+            var content = this.client.Serialize(request);
+            httpRequestMessage.Content = content;
+
+            // Including credentials lets the browser send cookies with this request even when the
+            // API is on another origin.
+            httpRequestMessage.SetBrowserRequestCredentials(BrowserRequestCredentials.Include);
+            await this.client.SendAsync(httpRequestMessage);
+        }
+
+        protected async Task<string> GetPrivateUrl(string urlString, string durationUnits, string durationNumber)
+        {
+            var requestUri = CSAPIs.ReplacePathParameter(CSManageCustomersDefaults.GetBucketStringFormatUrl, bucketName);
+            var builder = new UriBuilder(this.client.RequestPath(requestUri));
+            var query = System.Web.HttpUtility.ParseQueryString(string.Empty);
+            query[CSManageCustomersDefaults.objectKeyQuery] = urlString;
+            // durationUnits must exactly match an eGetDurationUnits name, or Enum.Parse throws.
+            // The enum's integer value is what gets sent.
+            query[CSManageCustomersDefaults.durationUnitsQuery] = ((int)Enum.Parse<CSManageCustomersDefaults.eGetDurationUnits>(durationUnits)).ToString();
+            query[CSManageCustomersDefaults.durationNumberQuery] = durationNumber;
+            builder.Query = query.ToString();
+            var builderUri = builder.Uri;
+
+            var httpRequestMessage = new HttpRequestMessage(HttpMethod.Post, builderUri);
+            this.client.AddHeaders(httpRequestMessage);
+            httpRequestMessage.SetBrowserRequestCredentials(BrowserRequestCredentials.Include);
+            var ret = await this.client.SendAsync(httpRequestMessage);
+            // The response body is returned as the link text without checking the status code.
+            var finalUrl = await ret.Content.ReadAsStringAsync();
+            return finalUrl;
+        }
+
+        /// <summary>
+        /// This is static so JS can invoke it by name. An empty list only skips conversion.
+        /// </summary>
+        [JSInvokable]
+        public static async Task UploadedFilesAsync(List<CSUploadedFile> files)
+        {
+            foreach (var file in files)
+            {
+                Console.WriteLine(file.Name);
+            }
+            if (files.Count > 0)
+            {
+                await SharedInstance.RunMediaConvertAsync(files);
+            }
+            return;
+        }
+
+        [JSInvokable]
+        public static async Task GetUrl(double duration)
+        {
+            // Casting to int drops any fractional milliseconds.
+            await Task.Delay((int)duration);
+            return;
+        }
+
+        public async ValueTask DisposeAsync()
+        {
+            return;
+        }
+#pragma warning restore CS0108 // member hides inherited member; missing new keyword
+    }
+}
