@@ -14,6 +14,47 @@ namespace talretra.cs.client.blazor.wasm.aspnetcore.net
     public class CSAWSChimeMeetingHelper : IAsyncDisposable
     {
         protected IJSRuntime JSRuntime { get; set; }
+        public CSAWSChimeMeetingInformation MeetingInformation { get; }
+        /// <summary>
+        /// The meeting's audio host URLs, with their wss:// scheme.
+        /// </summary>
+        public CSAWSChimeMeetingValue<List<string>> endpoints { get; }
+        /// <summary>
+        /// The meeting's signaling URLs, with their wss:// scheme.
+        /// </summary>
+        public CSAWSChimeMeetingValue<List<string>> signalingUrls { get; }
+        /// <summary>
+        /// The token this client's attendee joins the meeting with.
+        /// </summary>
+        public CSAWSChimeMeetingValue<string> joinToken { get; }
+        /// <summary>
+        /// The attendee's token as the signaling channel is given it.
+        /// </summary>
+        public string SignalingJoinToken { get; }
+
+        /// <summary>
+        /// Takes a new meeting and this client's attendee of it, as the Chime control plane
+        /// created them.
+        /// </summary>
+        public CSAWSChimeMeetingHelper(IJSRuntime jsRuntime, CreateMeetingResponse createMeetingResponse, CreateAttendeeResponse createAttendeeResponse)
+        {
+            JSRuntime = jsRuntime;
+            var meeting = createMeetingResponse.Meeting;
+            var attendee = createAttendeeResponse.Attendee;
+            MeetingInformation = new CSAWSChimeMeetingInformation { meetingId = meeting.MeetingId, meetingNativeId = meeting.ExternalMeetingId };
+            endpoints = new CSAWSChimeMeetingValue<List<string>>(UrlList(meeting.MediaPlacement?.AudioHostUrl), UrlList);
+            signalingUrls = new CSAWSChimeMeetingValue<List<string>>(UrlList(meeting.MediaPlacement?.SignalingUrl), UrlList);
+            joinToken = new CSAWSChimeMeetingValue<string>(attendee.JoinToken, fallback => fallback);
+            SignalingJoinToken = attendee.JoinToken;
+        }
+
+        /// <summary>
+        /// A list of the one URL, or null when there is none.
+        /// </summary>
+        static List<string> UrlList(string url)
+        {
+            return url == null ? null : new List<string> { url };
+        }
 
         public async ValueTask StartMeetingAsync(CreateMeetingResponse createMeetingResponse, CreateAttendeeResponse createAttendeeResponse)
         {

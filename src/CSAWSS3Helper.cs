@@ -1,4 +1,7 @@
 using Amazon;
+using Amazon.Runtime;
+using Amazon.S3;
+using Amazon.S3.Model;
 using talretra.cs.core.net;
 using talretra.cs.core.net.Models.Helper;
 using talretra.cs.core.net.Models.Types;
@@ -22,13 +25,15 @@ namespace talretra.cs.client.blazor.wasm.aspnetcore.net
         /// </summary>
         public static CSAWSS3Helper SharedInstance { get; } = new CSAWSS3Helper();
 
-        protected IJSRuntime JSRuntime { get; set; }
-        [Inject]
-        protected HttpClient Http { get; set; }
-        readonly CSAPIsClient client;
-        CSAWSS3Helper()
+        /// <summary>
+        /// Program hands in the app's IJSRuntime and HttpClient; the API client is made on each use,
+        /// so it calls through that HttpClient.
+        /// </summary>
+        public IJSRuntime JSRuntime { get; set; }
+        public HttpClient Http { get; set; }
+        CSAPIsClient client => new CSAPIsClient(Http);
+        public CSAWSS3Helper()
         {
-            client = new CSAPIsClient(Http);
         }
 
         string accessKeyId;
@@ -58,6 +63,23 @@ namespace talretra.cs.client.blazor.wasm.aspnetcore.net
             var contentBytes = memoryStream.ToArray();
 
             await JSRuntime.InvokeVoidAsync("UploadFile", accessKeyId, secretAccessKey, region, bucketName, file.Name, contentBytes);
+        }
+
+        /// <summary>
+        /// Puts the stream into the bucket as subDirectoryInBucket/fileNameInS3, with the credentials
+        /// that SharedInstance was initialised with.
+        /// </summary>
+        public async Task UploadFileFromStreamToS3Async(System.IO.Stream stream, long size, RegionEndpoint region, string bucketName, string subDirectoryInBucket, string fileNameInS3)
+        {
+            using var s3Client = new AmazonS3Client(new BasicAWSCredentials(SharedInstance.accessKeyId, SharedInstance.secretAccessKey), region);
+            var request = new PutObjectRequest
+            {
+                BucketName = bucketName,
+                Key = $"{subDirectoryInBucket}/{fileNameInS3}",
+                InputStream = stream
+            };
+            request.Headers.ContentLength = size;
+            await s3Client.PutObjectAsync(request);
         }
 
         protected async Task RunMediaConvertAsync(List<CSUploadedFile> files)
@@ -92,7 +114,7 @@ namespace talretra.cs.client.blazor.wasm.aspnetcore.net
             await this.client.SendAsync(httpRequestMessage);
         }
 
-        protected async Task<string> GetPrivateUrl(string urlString, string durationUnits, string durationNumber)
+        public async Task<string> GetPrivateUrl(string urlString, string durationUnits, string durationNumber)
         {
             var requestUri = CSAPIs.ReplacePathParameter(CSManageCustomersDefaults.GetBucketStringFormatUrl, bucketName);
             var builder = new UriBuilder(this.client.RequestPath(requestUri));
