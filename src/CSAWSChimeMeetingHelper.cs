@@ -28,7 +28,7 @@ namespace talretra.cs.client.blazor.wasm.aspnetcore.net
         /// </summary>
         public CSAWSChimeMeetingValue<string> joinToken { get; }
         /// <summary>
-        /// The attendee's token as the signaling channel is given it.
+        /// The attendee's join token as it is, passed to script beside joinToken's value.
         /// </summary>
         public string SignalingJoinToken { get; }
 

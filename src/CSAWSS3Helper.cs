@@ -32,9 +32,6 @@ namespace talretra.cs.client.blazor.wasm.aspnetcore.net
         public IJSRuntime JSRuntime { get; set; }
         public HttpClient Http { get; set; }
         CSAPIsClient client => new CSAPIsClient(Http);
-        public CSAWSS3Helper()
-        {
-        }
 
         string accessKeyId;
         string secretAccessKey;

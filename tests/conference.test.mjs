@@ -1,5 +1,6 @@
 import { after, before, test } from 'node:test';
 import assert from 'node:assert/strict';
+import { isDeepStrictEqual } from 'node:util';
 import { openView, start } from './helpers.mjs';
 
 let app;
@@ -20,47 +21,54 @@ before(async () => {
 });
 after(() => app.close());
 
-// The live tracks' labels, whether the meeting's microphone is muted and its camera tile on.
+// The live tracks' labels and whether the meeting's microphone is muted.
 const state = () => page.evaluate(() => {
     const meeting = Object.values(CSAWSChimeHelper.meetings)[0];
     return {
         meetings: Object.keys(CSAWSChimeHelper.meetings).length,
         live: tracks.filter(track => track.readyState === 'live').map(track => track.label),
         muted: meeting?.session.audioVideo.realtimeIsLocalAudioMuted(),
-        camera: meeting?.session.audioVideo.hasStartedLocalVideoTile(),
     };
 });
 const until = condition => page.waitForFunction(condition, null, { timeout: 10000 });
+// Waits until the state has the expected values, and fails with the last state seen.
+async function expectState(expected) {
+    let actual;
+    for (let tries = 0; tries < 50; tries++) {
+        actual = await state();
+        if (isDeepStrictEqual(actual, { ...actual, ...expected })) {
+            return;
+        }
+        await new Promise(resolve => setTimeout(resolve, 200));
+    }
+    assert.deepEqual(actual, { ...actual, ...expected });
+}
 
 test('conference view: start, choose devices, mute and unmute, camera on and off, end', async () => {
     await openView(page, 'Video conference');
     await page.getByRole('button', { name: 'Start meeting' }).click();
     await until(() => [...document.querySelectorAll('select')].every(select => select.options.length > 0));
-    assert.deepEqual(await state(), { meetings: 1, live: ['Fake Default Audio Input'], muted: true, camera: false });
+    await expectState({ meetings: 1, live: ['Fake Default Audio Input'], muted: true });
 
     await page.getByLabel('Microphone').selectOption({ label: 'Fake Audio Input 1' });
-    await until(() => tracks.some(track => track.label === 'Fake Audio Input 1'));
+    await expectState({ live: ['Fake Audio Input 1'] });
     await page.getByLabel('Speaker').selectOption({ label: 'Fake Audio Output 1' });
     await page.getByLabel('Camera').selectOption({ label: 'fake_device_0' });
-    assert.deepEqual((await state()).live, ['Fake Audio Input 1']);
 
     await page.getByRole('button', { name: 'mic Unmute' }).click();
     await page.getByRole('button', { name: 'microphone_off Mute' }).waitFor();
-    assert.equal((await state()).muted, false);
+    await expectState({ muted: false });
     await page.getByRole('button', { name: 'microphone_off Mute' }).click();
     await page.getByRole('button', { name: 'mic Unmute' }).waitFor();
-    assert.equal((await state()).muted, true);
+    await expectState({ muted: true });
 
     await page.getByRole('button', { name: 'Camera on' }).click();
-    await until(() => tracks.some(track => track.kind === 'video' && track.readyState === 'live'));
-    assert.deepEqual(await state(), { meetings: 1, live: ['Fake Audio Input 1', 'fake_device_0'], muted: true, camera: true });
+    await expectState({ meetings: 1, live: ['Fake Audio Input 1', 'fake_device_0'], muted: true });
     await page.getByRole('button', { name: 'Camera off' }).click();
-    await until(() => tracks.every(track => track.kind !== 'video' || track.readyState === 'ended'));
-    assert.equal((await state()).camera, false);
+    await expectState({ live: ['Fake Audio Input 1'] });
 
     await page.getByRole('button', { name: 'End meeting', exact: true }).click();
-    await until(() => Object.keys(CSAWSChimeHelper.meetings).length === 0);
-    assert.deepEqual((await state()).live, []);
+    await expectState({ meetings: 0, live: [] });
     assert.deepEqual(app.errors.filter(error => /Unhandled exception/.test(error)), []);
 });
 
@@ -70,13 +78,12 @@ test('the start/end button ends the running meeting, then starts it again', asyn
     await until(() => Object.keys(CSAWSChimeHelper.meetings).length === 1);
     const meetingId = await page.evaluate(() => Object.keys(CSAWSChimeHelper.meetings)[0]);
     await page.getByRole('button', { name: 'call End meeting' }).click();
-    await until(() => Object.keys(CSAWSChimeHelper.meetings).length === 0);
+    await expectState({ meetings: 0, live: [] });
     await page.getByRole('button', { name: 'call End meeting' }).click();
-    await until(() => Object.keys(CSAWSChimeHelper.meetings).length === 1);
+    await expectState({ meetings: 1, live: ['Fake Default Audio Input'], muted: true });
     assert.deepEqual(await page.evaluate(() => Object.keys(CSAWSChimeHelper.meetings)), [meetingId]);
-    assert.equal((await state()).muted, true);
     await page.getByRole('button', { name: 'End meeting', exact: true }).click();
-    await until(() => Object.keys(CSAWSChimeHelper.meetings).length === 0);
+    await expectState({ meetings: 0, live: [] });
 });
 
 test('the meeting helper module starts a meeting and its page-global functions act on it', async () => {
@@ -86,9 +93,6 @@ test('the meeting helper module starts a meeting and its page-global functions a
         const { StartMeeting } = await import('./js/CSAWSChimeMeetingHelper.js');
         const meeting = { meetingId: 'meeting-7', externalMeetingId: 'external-7', mediaRegion: 'us-east-1', mediaPlacement: { audioHostUrl: 'wss://a.l.chime.aws:60625', signalingUrl: 'wss://signal.us-east-1.prod.a2c.bcs.chime.aws:4443/calls/meeting-7' } };
         await StartMeeting(meeting, { attendeeId: 'attendee-7', externalUserId: 'user-7', joinToken: 'token-7' });
-        // The SDK's start task acquires the microphone once more at its start; a device chosen in
-        // that moment is stopped by it, so the devices are chosen after it.
-        await new Promise(resolve => setTimeout(resolve, 1000));
         const audioVideo = CSAWSChimeHelper.meetings['meeting-7'].session.audioVideo;
         const muted = [audioVideo.realtimeIsLocalAudioMuted()];
         realtimeUnmuteLocalAudio();

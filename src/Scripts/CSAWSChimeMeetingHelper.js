@@ -48,7 +48,7 @@ const helper = window.CSAWSChimeHelper = {
     async UpdateSelectedVideoInputDeviceId(objectReference, meetingId, deviceId) {
         const meeting = helper.meetings[meetingId];
         meeting.videoInputDeviceId = deviceId;
-        if (meeting.session.audioVideo.hasStartedLocalVideoTile()) {
+        if (meeting.cameraOn) {
             await meeting.session.audioVideo.startVideoInput(deviceId);
         }
     },
@@ -61,20 +61,21 @@ const helper = window.CSAWSChimeHelper = {
         audioVideoOf(meetingId).realtimeUnmuteLocalAudio();
     },
 
-    // Starts the selected camera and the local tile; gives whether the camera is now on.
+    // Starts the selected camera and the local tile; gives whether the camera gave a stream.
     async TurnCameraOn(objectReference, meetingId) {
         const meeting = helper.meetings[meetingId];
-        await meeting.session.audioVideo.startVideoInput(meeting.videoInputDeviceId);
+        meeting.cameraOn = (await meeting.session.audioVideo.startVideoInput(meeting.videoInputDeviceId)) !== undefined;
         meeting.session.audioVideo.startLocalVideoTile();
-        return meeting.session.audioVideo.hasStartedLocalVideoTile();
+        return meeting.cameraOn;
     },
 
-    // Stops the local tile and the camera; gives whether the camera is now off.
+    // Stops the local tile and the camera; gives true once the camera is stopped.
     async TurnCameraOff(objectReference, meetingId) {
-        const audioVideo = audioVideoOf(meetingId);
-        audioVideo.stopLocalVideoTile();
-        await audioVideo.stopVideoInput();
-        return !audioVideo.hasStartedLocalVideoTile();
+        const meeting = helper.meetings[meetingId];
+        meeting.session.audioVideo.stopLocalVideoTile();
+        await meeting.session.audioVideo.stopVideoInput();
+        meeting.cameraOn = false;
+        return true;
     },
 
     // Stops the session and releases the devices.
@@ -101,14 +102,19 @@ async function startSession(configuration, elementIds) {
     const meetingId = configuration.meetingId;
     const [audioInput] = await audioVideo.listAudioInputDevices();
     const [videoInput] = await audioVideo.listVideoInputDevices();
-    helper.meetings[meetingId] = { session, videoInputDeviceId: videoInput?.deviceId };
+    helper.meetings[meetingId] = { session, videoInputDeviceId: videoInput?.deviceId, cameraOn: false };
     currentMeetingId = meetingId;
     if (elementIds) {
         showTilesAndRoster(audioVideo, elementIds);
     }
     await audioVideo.startAudioInput(audioInput.deviceId);
     audioVideo.realtimeMuteLocalAudio();
-    audioVideo.start();
+    // As it starts connecting, the session takes the microphone once more, and a device chosen in
+    // that moment would be replaced; so the meeting counts as started once that is done.
+    await new Promise(resolve => {
+        audioVideo.addObserver({ audioVideoDidStartConnecting: () => setTimeout(resolve) });
+        audioVideo.start();
+    });
     return audioVideo;
 }
 
