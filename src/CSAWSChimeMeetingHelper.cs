@@ -58,9 +58,10 @@ namespace talretra.cs.client.blazor.wasm.aspnetcore.net
 
         public async ValueTask StartMeetingAsync(CreateMeetingResponse createMeetingResponse, CreateAttendeeResponse createAttendeeResponse)
         {
-            // The module is imported again on every call. StartMeeting is resolved on that module,
-            // while every other call here resolves its function name on the page's global scope.
-            var module = await JSRuntime.InvokeAsync<IJSObjectReference>("import", "./js/CSAWSChimeMeetingHelper.js");
+            // The module is imported again on every call, and its reference released once StartMeeting
+            // has run. StartMeeting is resolved on that module, while every other call here resolves
+            // its function name on the page's global scope.
+            await using var module = await JSRuntime.InvokeAsync<IJSObjectReference>("import", "./js/CSAWSChimeMeetingHelper.js");
             await module.InvokeVoidAsync("StartMeeting", createMeetingResponse.Meeting, createAttendeeResponse.Attendee);
         }
 

@@ -53,10 +53,11 @@ namespace talretra.cs.client.blazor.wasm.aspnetcore.net
 
         public async ValueTask UploadFileAsync(string accessKeyId, string secretAccessKey, string region, string bucketName, IBrowserFile file)
         {
-            var memoryStream = new System.IO.MemoryStream();
-            // The whole file is buffered in memory before the bytes go to JS. OpenReadStream's
-            // default limit makes files over 512000 bytes throw here.
-            await file.OpenReadStream().CopyToAsync(memoryStream);
+            using var memoryStream = new System.IO.MemoryStream();
+            // The whole file is buffered in memory before the bytes go to JS. long.MaxValue turns off
+            // the default size limit of OpenReadStream, so files of any size can be uploaded.
+            await using var fileStream = file.OpenReadStream(long.MaxValue);
+            await fileStream.CopyToAsync(memoryStream);
             var contentBytes = memoryStream.ToArray();
 
             await JSRuntime.InvokeVoidAsync("UploadFile", accessKeyId, secretAccessKey, region, bucketName, file.Name, contentBytes);

@@ -27,10 +27,10 @@ test('upload view: a file goes to S3 under bucket/sub-directory/name', async () 
 });
 
 // Uploads a file through the second input and gives the conversion request that followed it.
-async function uploadForConversion(name) {
+async function uploadForConversion(name, size = 0) {
     await openView(page, 'Upload video');
     const request = page.waitForRequest(request => request.method() === 'POST' && request.url().endsWith('RunMediaConvert'));
-    await page.getByLabel('Upload for conversion').setInputFiles({ name, mimeType: 'application/octet-stream', buffer: Buffer.from(`#EXTM3U ${name}`) });
+    await page.getByLabel('Upload for conversion').setInputFiles({ name, mimeType: 'application/octet-stream', buffer: Buffer.from(`#EXTM3U ${name}`.padEnd(size)) });
     return JSON.parse((await request).postData());
 }
 
@@ -39,6 +39,12 @@ test('upload for conversion: the script upload posts the .m3u8 file for conversi
     assert.deepEqual(request.urls, [`s3://${bucket}/hls_media/playlist.m3u8.mp4`]);
     assert.equal(request.bucketName, bucket);
     assert.equal(readFileSync(join(app.s3Root, bucket, 'playlist.m3u8'), 'utf8'), '#EXTM3U playlist.m3u8');
+});
+
+test('upload for conversion: a file over 512000 bytes is uploaded and posted too', async () => {
+    const request = await uploadForConversion('large.m3u8', 600000);
+    assert.deepEqual(request.urls, [`s3://${bucket}/hls_media/large.m3u8.mp4`]);
+    assert.equal(readFileSync(join(app.s3Root, bucket, 'large.m3u8')).length, 600000);
 });
 
 test('upload for conversion: a file that is not .m3u8 still posts, with no Urls', async () => {
