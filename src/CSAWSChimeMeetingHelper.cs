@@ -96,14 +96,12 @@ namespace talretra.cs.client.blazor.wasm.aspnetcore.net
         /// </summary>
         public async Task<bool> TurnCameraOn(string selectedVideoInputDeviceId)
         {
-            var isTrue = await JSRuntime.InvokeAsync<bool>("TurnCameraOn", selectedVideoInputDeviceId);
-            return isTrue;
+            return await JSRuntime.InvokeAsync<bool>("TurnCameraOn", selectedVideoInputDeviceId);
         }
 
         public async Task<bool> TurnCameraOff()
         {
-            var isTrue = await JSRuntime.InvokeAsync<bool>("TurnCameraOff");
-            return isTrue;
+            return await JSRuntime.InvokeAsync<bool>("TurnCameraOff");
         }
 
         public async Task EndMeeting()
@@ -122,14 +120,12 @@ namespace talretra.cs.client.blazor.wasm.aspnetcore.net
         /// </summary>
         public async ValueTask<List<MediaDeviceInfo>> GetAudioInputDevicesAsync()
         {
-            var list = await JSRuntime.InvokeAsync<List<MediaDeviceInfo>>("GetAudioInputDevices");
-            return list;
+            return await JSRuntime.InvokeAsync<List<MediaDeviceInfo>>("GetAudioInputDevices");
         }
 
         public async ValueTask<List<MediaDeviceInfo>> GetVideoInputDevicesAsync()
         {
-            var list = await JSRuntime.InvokeAsync<List<MediaDeviceInfo>>("GetVideoInputDevices");
-            return list;
+            return await JSRuntime.InvokeAsync<List<MediaDeviceInfo>>("GetVideoInputDevices");
         }
 
         /// <summary>

@@ -103,8 +103,7 @@ namespace talretra.cs.client.blazor.wasm.aspnetcore.net
             var requestPath = this.client.RequestPath(CSManageCustomersDefaults.RunMediaConvertUrl);
             var httpRequestMessage = new HttpRequestMessage(HttpMethod.Post, requestPath);
             this.client.AddHeaders(httpRequestMessage);
-            var content = this.client.Serialize(request);
-            httpRequestMessage.Content = content;
+            httpRequestMessage.Content = this.client.Serialize(request);
 
             // Including credentials lets the browser send cookies with this request even when the
             // API is on another origin.
@@ -123,15 +122,13 @@ namespace talretra.cs.client.blazor.wasm.aspnetcore.net
             query[CSManageCustomersDefaults.durationUnitsQuery] = ((int)Enum.Parse<CSManageCustomersDefaults.eGetDurationUnits>(durationUnits)).ToString();
             query[CSManageCustomersDefaults.durationNumberQuery] = durationNumber;
             builder.Query = query.ToString();
-            var builderUri = builder.Uri;
 
-            var httpRequestMessage = new HttpRequestMessage(HttpMethod.Post, builderUri);
+            var httpRequestMessage = new HttpRequestMessage(HttpMethod.Post, builder.Uri);
             this.client.AddHeaders(httpRequestMessage);
             httpRequestMessage.SetBrowserRequestCredentials(BrowserRequestCredentials.Include);
-            var ret = await this.client.SendAsync(httpRequestMessage);
+            var response = await this.client.SendAsync(httpRequestMessage);
             // The response body is returned as the link text without checking the status code.
-            var finalUrl = await ret.Content.ReadAsStringAsync();
-            return finalUrl;
+            return await response.Content.ReadAsStringAsync();
         }
 
         /// <summary>

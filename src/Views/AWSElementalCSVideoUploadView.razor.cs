@@ -12,8 +12,8 @@ namespace talretra.cs.client.blazor.wasm.aspnetcore.net.Views
 		}
 
 		/// <summary>
-		/// Reports true only after the upload task completes. If the upload throws, the exception
-		/// propagates and false is never returned.
+		/// Reports true once the upload task completes. If the upload throws, the exception
+		/// propagates instead.
 		/// </summary>
 		public async Task<bool> UploadToAWSS3(IBrowserFile browserFile,
 											  string bucketName,
@@ -22,15 +22,12 @@ namespace talretra.cs.client.blazor.wasm.aspnetcore.net.Views
 		{
 			// The region is fixed in code; the bucket must be in it.
 			var region = RegionEndpoint.GetBySystemName("us-east-1");
-			var succeed = false;
 
 			var aws_s3_helper = new CSAWSS3Helper();
 			// long.MaxValue turns off the default size limit of OpenReadStream, so files of any
 			// size can be uploaded.
 			await aws_s3_helper.UploadFileFromStreamToS3Async(browserFile.OpenReadStream(long.MaxValue), browserFile.Size, region, bucketName, subDirectoryInBucket, fileNameInS3);
-			succeed = true;
-
-			return succeed;
+			return true;
 		}
 	}
 }
