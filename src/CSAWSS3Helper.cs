@@ -16,7 +16,6 @@ using Microsoft.AspNetCore.Components.WebAssembly.Http;
 
 namespace talretra.cs.client.blazor.wasm.aspnetcore.net
 {
-#pragma warning disable CS0108 // member hides inherited member; missing new keyword
     public class CSAWSS3Helper : IAsyncDisposable
     {
         /// <summary>
@@ -160,6 +159,5 @@ namespace talretra.cs.client.blazor.wasm.aspnetcore.net
         {
             return;
         }
-#pragma warning restore CS0108 // member hides inherited member; missing new keyword
     }
 }

@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using static global::talretra.cs.client.blazor.wasm.aspnetcore.net.Views.AWSChimeCSVideoConferenceView;
 
 namespace talretra.cs.client.blazor.wasm.aspnetcore.net.Views
 {
